@@ -14,7 +14,7 @@ namespace OnlinePharmacy.Controllers
         {
             get
             {
-                HttpContext context = HttpContext.Current;
+                HttpContext context = System.Web.HttpContext.Current;
                 if (context == null || context.Session == null)
                 {
                     return null;
@@ -23,7 +23,7 @@ namespace OnlinePharmacy.Controllers
             }
             set
             {
-                HttpContext context = HttpContext.Current;
+                HttpContext context = System.Web.HttpContext.Current;
                 if (context != null && context.Session != null)
                 {
                     context.Session[typeof(AdminController).FullName] = value;

@@ -55,7 +55,7 @@ namespace OnlinePharmacy.Models
         public void ModifyUser(User s)
         {
             AccountEntities ac = new AccountEntities();
-            ac.Entry(s).State = System.Data.EntityState.Modified;
+            ac.Entry(s).State = System.Data.Entity.EntityState.Modified;
             ac.SaveChanges();
         }
 
@@ -83,7 +83,7 @@ namespace OnlinePharmacy.Models
         public void ModifyCategory(Category c)
         {
             AccountEntities acc=new AccountEntities();
-            acc.Entry(c).State = System.Data.EntityState.Modified;
+            acc.Entry(c).State = System.Data.Entity.EntityState.Modified;
             acc.SaveChanges();
         }
         public List<Medicine> ViewAllMedicine()
@@ -132,7 +132,7 @@ namespace OnlinePharmacy.Models
         public void EditMedicine(Medicine m)
         {
             AccountEntities ac = new AccountEntities();
-            ac.Entry(m).State = System.Data.EntityState.Modified;
+            ac.Entry(m).State = System.Data.Entity.EntityState.Modified;
             ac.SaveChanges();
         }
 
@@ -153,7 +153,7 @@ namespace OnlinePharmacy.Models
         public void EditOrder(Order o)
         {
             AccountEntities ac = new AccountEntities();
-            ac.Entry(o).State = System.Data.EntityState.Modified;
+            ac.Entry(o).State = System.Data.Entity.EntityState.Modified;
             ac.SaveChanges();
         }
 
