@@ -15,4 +15,4 @@ WEBROOT=$site ./start.sh > "$site.log" 2>&1 &
 server=$!
 trap 'kill $server; rm -rf "$site" "$site.log"' EXIT
 for i in $(seq 60); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/Home/Checkuser" && break; sleep 2; done
-SITE_URL=http://127.0.0.1:$PORT dotnet test tests || { tail -n 40 "$site.log"; exit 1; }
+PHARMACY_DB=$site/App_Data/pharmacy.db SITE_URL=http://127.0.0.1:$PORT dotnet test tests || { tail -n 40 "$site.log"; exit 1; }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -58,6 +60,57 @@ namespace OnlinePharmacy.Tests
         public string LogIn(string name, string pass)
         {
             return Post("/Home/Verify", ("name", name), ("pass", pass));
+        }
+
+        // A customer who has just signed up and logged in.
+        public static Browser Customer()
+        {
+            var browser = new Browser();
+            string name = Unique("cust");
+            browser.SignUp(name);
+            browser.LogIn(name, "abc");
+            return browser;
+        }
+
+        public static Browser Admin()
+        {
+            var browser = new Browser();
+            browser.LogIn("admin", "admin");
+            return browser;
+        }
+
+        // Admin/Add's form: a medicine with an image file (a 1x1 PNG unless content is given).
+        public static MultipartFormDataContent MedicineForm(string name, string category, int price, string fileName, byte[] content = null)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var (field, value) in new[] { ("name", name), ("category", category), ("price", price.ToString()), ("potency", "5mg"), ("company", "Acme"), ("description", "for tests") })
+                form.Add(new StringContent(value), field);
+            form.Add(new ByteArrayContent(content ?? Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==")), "file", fileName);
+            return form;
+        }
+
+        // Orders from the medicine's Order page and answers the customer's Statuses page.
+        public string PlaceOrder(int medid, int price, int quantity)
+        {
+            string cid = Regex.Match(Get("/LoggedIn/Order/" + medid), "name=\"cid\" value=\"(\\d+)\"").Groups[1].Value;
+            Post("/LoggedIn/SaveOrder", ("medid", medid.ToString()), ("price", price.ToString()), ("cid", cid), ("orddate", "2026-12-13"), ("count", "0"), ("quantity", quantity.ToString()));
+            return Get("/LoggedIn/Statuses");
+        }
+
+        // One value from the site's database, which test.sh names in PHARMACY_DB.
+        public static string Query(string sql)
+        {
+            var sqlite = Process.Start(new ProcessStartInfo("sqlite3", new[] { Environment.GetEnvironmentVariable("PHARMACY_DB"), sql }) { RedirectStandardOutput = true });
+            string value = sqlite.StandardOutput.ReadToEnd().Trim();
+            sqlite.WaitForExit();
+            return value;
+        }
+
+        // Adds a medicine as the admin and answers its Id, read from a customer's search.
+        public int AddMedicine(string name, string category, int price)
+        {
+            Admin().Post("/Admin/Add", MedicineForm(name, category, price, name + ".png"));
+            return int.Parse(Regex.Match(Get("/LoggedIn/Search?search=" + name), "Meddet/(\\d+)").Groups[1].Value);
         }
     }
 }

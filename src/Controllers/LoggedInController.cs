@@ -23,7 +23,7 @@ namespace OnlinePharmacy.Controllers
 
         public LoggedInController(IPharmacyRepository r)
         {
-            o = new List<Order>();
+            o = o ?? new List<Order>();
             repository = r;
         }
 
@@ -358,7 +358,7 @@ namespace OnlinePharmacy.Controllers
 
                 o2.orddate = op.orddate;
                 ViewBag.User = ut;
-                LoggedInController.o.Add(o2);
+                if (op.medid != 0) { LoggedInController.o.Add(o2); } //RemoveFromCart comes back here with no line to add
                 return View(o);
             }
             else
@@ -385,7 +385,7 @@ namespace OnlinePharmacy.Controllers
         {
             if (ut != null)
             {
-                o.Remove(op); //We remove it from the order list 
+                o.RemoveAll(x => x.medid == op.medid); //We remove that medicine's line from the order list 
                 return RedirectToAction("AddToCart"); //and then the cart is displayed again to the user.
             }
             else
