@@ -232,8 +232,9 @@ namespace OnlinePharmacy.Controllers
             {
                 try
                 {
-                    s.type = "Admin";
-                    repository.SaveUser(s);
+                    repository.SaveUser(s); //it saves the account as a "User",
+                    s.type = "Admin"; //so the type is set after
+                    repository.ModifyUser(s);
                     return RedirectToAction("Index");
                 }
                 catch (Exception)
