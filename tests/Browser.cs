@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -35,10 +36,7 @@ namespace OnlinePharmacy.Tests
 
         public string Post(string path, params (string, string)[] fields)
         {
-            var form = new List<KeyValuePair<string, string>>();
-            foreach (var (name, value) in fields)
-                form.Add(new KeyValuePair<string, string>(name, value));
-            return Read(client.PostAsync(path, new FormUrlEncodedContent(form)).Result);
+            return Post(path, new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
         }
 
         public string Post(string path, HttpContent content)
@@ -92,9 +90,15 @@ namespace OnlinePharmacy.Tests
         // Orders from the medicine's Order page and answers the customer's Statuses page.
         public string PlaceOrder(int medid, int price, int quantity)
         {
-            string cid = Regex.Match(Get("/LoggedIn/Order/" + medid), "name=\"cid\" value=\"(\\d+)\"").Groups[1].Value;
+            string cid = CustomerId(Get("/LoggedIn/Order/" + medid));
             Post("/LoggedIn/SaveOrder", ("medid", medid.ToString()), ("price", price.ToString()), ("cid", cid), ("orddate", "2026-12-13"), ("count", "0"), ("quantity", quantity.ToString()));
             return Get("/LoggedIn/Statuses");
+        }
+
+        // The logged-in customer's Id, from the hidden cid field of a customer's form.
+        public static string CustomerId(string page)
+        {
+            return Regex.Match(page, "name=\"cid\" value=\"(\\d+)\"").Groups[1].Value;
         }
 
         // One value from the site's database, which test.sh names in PHARMACY_DB.

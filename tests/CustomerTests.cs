@@ -79,7 +79,7 @@ namespace OnlinePharmacy.Tests
         {
             var customer = Browser.Customer();
             string text = Browser.Unique("suggestion");
-            string cid = Regex.Match(customer.Get("/LoggedIn/Suggestions"), "name=\"cid\" value=\"(\\d+)\"").Groups[1].Value;
+            string cid = Browser.CustomerId(customer.Get("/LoggedIn/Suggestions"));
             customer.Post("/LoggedIn/SaveSuggestion", ("cid", cid), ("sugg", text));
             Assert.Contains(text, Browser.Admin().Get("/Admin/ViewSuggestion"));
         }
