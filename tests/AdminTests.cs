@@ -38,7 +38,7 @@ namespace OnlinePharmacy.Tests
         {
             var admin = Browser.Admin();
             string name = Browser.Unique("med");
-            admin.Post("/Admin/Add", Browser.MedicineForm(name, "Tablet", 12, name + ".txt", new byte[] { 65 }));
+            admin.Post("/Admin/Add", Browser.MedicineForm(name, "Tablet", 12, name + ".png.txt", new byte[] { 65 }));
             Assert.Equal("/Admin/Addmed", admin.Path);
             Assert.DoesNotContain(name, admin.Get("/Admin/Viewmed"));
         }
@@ -83,7 +83,7 @@ namespace OnlinePharmacy.Tests
         {
             var customer = Browser.Customer();
             int medid = customer.AddMedicine(Browser.Unique("med"), "Tablet", 4);
-            string order = Regex.Match(customer.PlaceOrder(medid, 4, 1), "CancelOrder/(\\d+)").Groups[1].Value;
+            string order = Regex.Match(customer.PlaceOrder(medid, 1), "CancelOrder/(\\d+)").Groups[1].Value;
             var admin = Browser.Admin();
             Assert.Contains("<td>" + order + "</td>", admin.Get("/Admin/ViewOrders"));
             admin.Post("/Admin/EditStatus", ("id", order), ("m", "Shipped"));

@@ -8,18 +8,23 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-// LoggedInController holds the logged-in customer in a static field: one test at a time.
+// The tests share one site and its SQLite file: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace OnlinePharmacy.Tests
 {
-    // One visitor of the started site, with its own cookies; follows redirects as a browser does.
+    // One visitor of the started site, with its own cookies; follows redirects as a browser does, unless told not to.
     public class Browser
     {
         static readonly string site = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8090";
         static int counter;
 
-        readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site) };
+        readonly HttpClient client;
+
+        public Browser(bool followRedirects = true)
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = followRedirects }) { BaseAddress = new Uri(site) };
+        }
 
         public string Path { get; private set; }
 
@@ -87,11 +92,10 @@ namespace OnlinePharmacy.Tests
             return form;
         }
 
-        // Orders from the medicine's Order page and answers the customer's Statuses page.
-        public string PlaceOrder(int medid, int price, int quantity)
+        // Orders a medicine, leaving its price and the customer to the site, and answers the customer's Statuses page.
+        public string PlaceOrder(int medid, int quantity)
         {
-            string cid = CustomerId(Get("/LoggedIn/Order/" + medid));
-            Post("/LoggedIn/SaveOrder", ("medid", medid.ToString()), ("price", price.ToString()), ("cid", cid), ("orddate", "2026-12-13"), ("count", "0"), ("quantity", quantity.ToString()));
+            Post("/LoggedIn/SaveOrder", ("medid", medid.ToString()), ("orddate", "2026-12-13"), ("count", "0"), ("quantity", quantity.ToString()));
             return Get("/LoggedIn/Statuses");
         }
 

@@ -37,6 +37,7 @@ namespace OnlinePharmacy.Tests
             string page = customer.Get("/LoggedIn/Search2?search2=70000&search3=70050");
             Assert.Contains(inside, page);
             Assert.DoesNotContain(outside, page);
+            Assert.Contains("No medicine matches", customer.Get("/LoggedIn/Search2?search2=&search3=70050"));
         }
 
         [Fact]
@@ -53,9 +54,11 @@ namespace OnlinePharmacy.Tests
         {
             var customer = Browser.Customer();
             int id = customer.AddMedicine(Browser.Unique("med"), "Tablet", 7);
-            string statuses = customer.PlaceOrder(id, 7, 3);
+            string statuses = customer.PlaceOrder(id, 3);
             Assert.Contains("<td>21</td><td>2026-12-13</td><td>Not Received</td>", statuses);
             string order = Regex.Match(statuses, "CancelOrder/(\\d+)").Groups[1].Value;
+            Browser.Customer().Get("/LoggedIn/CancelOrder/" + order);
+            Assert.Contains("<td>Not Received</td>", customer.Get("/LoggedIn/Statuses"));
             Assert.Contains("<td>Cancelled</td>", customer.Get("/LoggedIn/CancelOrder/" + order));
         }
 
@@ -72,6 +75,7 @@ namespace OnlinePharmacy.Tests
             Assert.DoesNotContain("Cart/" + first + "\"", cart);
             Assert.Contains("Cart/" + second + "\"", cart);
             Assert.DoesNotContain("Cart/0\"", cart);
+            Assert.DoesNotContain("Cart/" + second + "\"", Browser.Customer().Get("/LoggedIn/AddToCart"));
         }
 
         [Fact]

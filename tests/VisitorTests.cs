@@ -27,9 +27,16 @@ namespace OnlinePharmacy.Tests
             browser.SignUp(name);
             browser.LogIn(name, "abc");
             Assert.Equal("/LoggedIn", browser.Path);
+            var visitor = new Browser();
+            visitor.Get("/LoggedIn");
+            Assert.Equal("/", visitor.Path);
             browser.LogIn("admin", "admin");
             Assert.Equal("/Admin", browser.Path);
             Assert.Contains("User not found", browser.LogIn(name, "wrong"));
+            var customer = new Browser(false);
+            customer.LogIn(name, "abc");
+            customer.Get("/Admin/DataAssign");
+            Assert.DoesNotContain("Welcome", customer.Get("/Admin/Index"));
         }
     }
 }

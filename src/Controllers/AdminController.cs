@@ -37,7 +37,8 @@ namespace OnlinePharmacy.Controllers
 
         public ActionResult DataAssign()
         {
-            ut = (User)TempData["message"];
+            User u = TempData["message"] as User;
+            ut = u != null && u.type.Equals("Admin") ? u : null;
             return RedirectToAction("Index");
         }
 
@@ -182,10 +183,11 @@ namespace OnlinePharmacy.Controllers
                 {
                     HttpPostedFileBase file = Request.Files[count];
 
-                    if (file.FileName.Contains(".jpg") || file.FileName.Contains(".jpeg") || file.FileName.Contains(".png"))
+                    string name = System.IO.Path.GetFileName(file.FileName);
+                    if (name.EndsWith(".jpg") || name.EndsWith(".jpeg") || name.EndsWith(".png"))
                     {
-                        file.SaveAs(Server.MapPath("~/Content/themes/base/Medicines/" + file.FileName));
-                        med.image = "~/Content/themes/base/Medicines/" + file.FileName;
+                        file.SaveAs(Server.MapPath("~/Content/themes/base/Medicines/" + name));
+                        med.image = "~/Content/themes/base/Medicines/" + name;
                     }
                     else
                     {

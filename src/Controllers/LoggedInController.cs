@@ -9,11 +9,15 @@ namespace OnlinePharmacy.Controllers
 {
     public class LoggedInController : Controller
     {
-        public static List<Order> o;
+        public static List<Order> o //the cart, kept in each user's session
+        {
+            get { return System.Web.HttpContext.Current.Session["cart"] as List<Order>; }
+            set { System.Web.HttpContext.Current.Session["cart"] = value; }
+        }
         public ActionResult DataAssign()
         {
 
-            ut = (User)TempData["message"];//After retrieving all valid records succesfully
+            ut = TempData["message"] as User;//After retrieving all valid records succesfully
             //user table tempdata["message"] is assigned to ut
             return RedirectToAction("Index"); //Redirects to the homepage of the system
 
@@ -27,7 +31,11 @@ namespace OnlinePharmacy.Controllers
             repository = r;
         }
 
-        public static User ut;
+        public static User ut //the logged-in user, kept in each user's session
+        {
+            get { return System.Web.HttpContext.Current.Session[typeof(LoggedInController).FullName] as User; }
+            set { System.Web.HttpContext.Current.Session[typeof(LoggedInController).FullName] = value; }
+        }
 
         // Whenever user saves his profile, ActionResult "SaveUser" is called
         //and parameter "User s" is the information which user enters which is to be replaced by the past records in the database using repository.
@@ -103,8 +111,8 @@ namespace OnlinePharmacy.Controllers
                 ViewBag.User = ut;//user info is put in the view.
                 count = 0;
                 //Two integers p and t are initialized with values of the two textboxes that user has entered as range
-                int p = Int32.Parse(Request["search2"]);//for lower part 
-                int t = Int32.Parse(Request["search3"]);//for upper part
+                int p, t; //for lower part and upper part; if one isn't a number, nothing is found
+                if (!Int32.TryParse(Request["search2"], out p) || !Int32.TryParse(Request["search3"], out t)) { return View("NoResult"); }
 
 
                 //Medicines are saved from database, whose price is between p and t i.e. in the specified range.
@@ -231,10 +239,11 @@ namespace OnlinePharmacy.Controllers
             //If user is logged in, then we save the order
             if (ut != null)
             {   //The order is marked as not received and the count of order, indicating when the order is placed relatively, is increased.
-                //The price is multiplied by the ordered quantity.
+                //The medicine's price is multiplied by the ordered quantity, and the order is the logged-in user's.
                 o.status = "Not Received";
                 o.count = o.count + 1;
-                int m = o.price;
+                o.cid = ut.Id;
+                int m = repository.GetMedicineById(o.medid).price;
                 int x = o.quantity;
                 o.price = m * x;
                 //Call save order function of repository to save the order in the db
@@ -272,6 +281,7 @@ namespace OnlinePharmacy.Controllers
             {
                 //We fetch the order id according to the user info from db
                 Order o = repository.GetOrderById(id);
+                if (o.cid != ut.Id) { return RedirectToAction("Statuses"); } //only the user's own orders are cancelled
                 //We save the order in another object of same type
                 Order o2 = new Order();
                 //To change its status...We are doing this beacuse we want to keep the temporal relation of orders
@@ -315,7 +325,8 @@ namespace OnlinePharmacy.Controllers
             //If user is logged in
             if (ut != null)
             {
-                //save suggestion in db
+                //save suggestion in db, as the logged-in user's
+                s.cid = ut.Id;
                 repository.SaveSuggestion(s);
                 return RedirectToAction("Index");
             }

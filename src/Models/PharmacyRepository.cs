@@ -103,7 +103,7 @@ namespace OnlinePharmacy.Models
         public void DeleteMedicine(Medicine u)
         {
             AccountEntities acc = new AccountEntities();
-            acc.Medicines.Remove(u);
+            acc.Entry(u).State = System.Data.Entity.EntityState.Deleted;
             acc.SaveChanges();
 
         }
@@ -160,7 +160,7 @@ namespace OnlinePharmacy.Models
         public void DeleteOrder(Order o)
         {
             AccountEntities ac = new AccountEntities();
-            ac.Orders.Remove(o);
+            ac.Entry(o).State = System.Data.Entity.EntityState.Deleted;
             ac.SaveChanges();
 
         }
