@@ -99,12 +99,6 @@ namespace OnlinePharmacy.Tests
             return Get("/LoggedIn/Statuses");
         }
 
-        // The logged-in customer's Id, from the hidden cid field of a customer's form.
-        public static string CustomerId(string page)
-        {
-            return Regex.Match(page, "name=\"cid\" value=\"(\\d+)\"").Groups[1].Value;
-        }
-
         // One value from the site's database, which test.sh names in PHARMACY_DB.
         public static string Query(string sql)
         {

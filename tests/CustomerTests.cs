@@ -83,8 +83,7 @@ namespace OnlinePharmacy.Tests
         {
             var customer = Browser.Customer();
             string text = Browser.Unique("suggestion");
-            string cid = Browser.CustomerId(customer.Get("/LoggedIn/Suggestions"));
-            customer.Post("/LoggedIn/SaveSuggestion", ("cid", cid), ("sugg", text));
+            customer.Post("/LoggedIn/SaveSuggestion", ("sugg", text));
             Assert.Contains(text, Browser.Admin().Get("/Admin/ViewSuggestion"));
         }
 
