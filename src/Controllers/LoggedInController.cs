@@ -9,7 +9,7 @@ namespace OnlinePharmacy.Controllers
 {
     public class LoggedInController : Controller
     {
-        public static List<Order> o //the cart, kept in each user's session
+        public static List<Order> cart //kept in each user's session
         {
             get { return System.Web.HttpContext.Current.Session["cart"] as List<Order>; }
             set { System.Web.HttpContext.Current.Session["cart"] = value; }
@@ -27,7 +27,7 @@ namespace OnlinePharmacy.Controllers
 
         public LoggedInController(IPharmacyRepository r)
         {
-            o = o ?? new List<Order>();
+            cart = cart ?? new List<Order>();
             repository = r;
         }
 
@@ -369,8 +369,8 @@ namespace OnlinePharmacy.Controllers
 
                 o2.orddate = op.orddate;
                 ViewBag.User = ut;
-                if (op.medid != 0) { LoggedInController.o.Add(o2); } //RemoveFromCart comes back here with no line to add
-                return View(o);
+                if (op.medid != 0) { LoggedInController.cart.Add(o2); } //RemoveFromCart comes back here with no line to add
+                return View(cart);
             }
             else
                 return RedirectToAction("Index", "Home");
@@ -396,7 +396,7 @@ namespace OnlinePharmacy.Controllers
         {
             if (ut != null)
             {
-                o.RemoveAll(x => x.medid == op.medid); //We remove that medicine's line from the order list 
+                cart.RemoveAll(x => x.medid == op.medid); //We remove that medicine's line from the order list 
                 return RedirectToAction("AddToCart"); //and then the cart is displayed again to the user.
             }
             else
