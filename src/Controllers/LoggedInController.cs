@@ -147,7 +147,7 @@ namespace OnlinePharmacy.Controllers
                 List<Medicine> e = (from x in repository.GetMedicine()
                                     where x.category == s
                                     select x).ToList<Medicine>();
-                ; ViewBag.User = ut;
+                ViewBag.User = ut;
                 ViewBag.cat = f;
                 return View(e); //then that list is sent to the Index.cshtml and that data is shown in the homepage of the site
 
